@@ -12,12 +12,8 @@ using LanteLor.Droid.Services;
 using LanteLor.Droid.Utils;
 using LanteLor.Shared.Utilities;
 using ZXing;
-using LanteLor.Droid.Fragments;
-using Android.Graphics.Drawables;
-using LanteLor.Droid.Scanner;
 using ZXing.Common;
 using Android.Views;
-using Android.Views.InputMethods;
 
 namespace LanteLor.Droid
 {

@@ -10,7 +10,6 @@ using LanteLor.Shared.Utilities;
 using LanteLor.Droid.Utils;
 using LanteLor.Shared.Managers;
 using Android.Support.V4.App;
-using Android.Support.V4.Widget;
 
 namespace LanteLor.Droid {
 	/// <summary>

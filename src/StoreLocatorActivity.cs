@@ -318,11 +318,12 @@ namespace LanteLor.Droid
 
         Location GetCurrentLocation()
         {
-            // The provider check runs on every location lookup unless the configuration disables
-            // it. It can therefore show the enable-GPS dialog several times while pages load.
+            // The provider check runs once until GpsEnabledCheck is reset (at start and login), so
+            // the enable-GPS dialog is not shown again while pages load.
             if (!_appConfigurations.GpsEnabledCheck)
             {
                 CheckLocationProviderStatus();
+                _appConfigurations.GpsEnabledCheck = true;
             }
             // Only cached fixes are read, GPS first and then the network provider.
             // OnLocationChanged ignores live updates, so the location requests exist only to keep

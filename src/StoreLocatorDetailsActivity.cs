@@ -98,6 +98,7 @@ namespace LanteLor.Droid
 
 
             ImageView callButton = base.FindViewById<ImageView>(Resource.Id.storeLocatorDetailsIconCall);
+            callButton.Click += (sender, e) => { this.MakeCallToStore(store.Phone); };
 
             Button directionButton = base.FindViewById<Button>(Resource.Id.storeLocatorDetailsActionOpenDirectionButton);
             directionButton.Text = this.AppConfigurations.StoreLocatorDirectionActionButton;
@@ -155,6 +156,7 @@ namespace LanteLor.Droid
             if (activities.Count == 0)
             {
                 Toast.MakeText(this, "Funzionalità telefono non trovata", ToastLength.Short).Show();
+                return;
             }
 
             this.StartActivity(intent);
@@ -183,9 +185,6 @@ namespace LanteLor.Droid
             this._locationManager.RequestLocationUpdates(LocationManager.NetworkProvider, 0, 0, this);
 
             base.OnResume();
-            // Fetches the map again on each resume, so OnMapReady may run several times and add
-            // the store marker more than once to the same map.
-            this.InitMapFragment();
         }
 
         /// <summary>

@@ -43,10 +43,10 @@ namespace LanteLor.Droid
             }
             else
             {
-                string title = this.Intent.GetStringExtra("title");
+                string extraTitle = this.Intent.GetStringExtra("title");
                 string subtitle = this.Intent.GetStringExtra("subtitle");
 
-                notification.Title = title;
+                notification.Title = extraTitle;
                 // In this path Content, Date and Barcode keep their defaults, so the barcode block
                 // below is hidden.
                 notification.ShortDescription = subtitle;

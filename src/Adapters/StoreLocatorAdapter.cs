@@ -54,15 +54,15 @@ namespace LanteLor.Droid.Adapters
             String dist_unit = GetItem(position).Distance > _appConfiguration.StoreLocatorDistanceUnitConvertionLimit ?
                                         _appConfiguration.StoreLocatorDistanceUnit_Kilometers : _appConfiguration.StoreLocatorDistanceUnit_Meters;
 
-            // A distance of exactly zero hides the label instead of showing "0". A recycled row is
-            // never made visible again here, so a reused view can stay hidden.
+            // A distance of exactly zero hides the label instead of showing "0"; a recycled row is
+            // made visible again for a store with a distance.
             if (GetItem(position).Distance == 0)
             {
                 tvDistance.Visibility = ViewStates.Gone;
             }
             else
             {
-
+                tvDistance.Visibility = ViewStates.Visible;
                 tvDistance.Text = string.Format("{0} {1}", dist, dist_unit);
                 tvDistance.SetTextColor(Utils.ColorEncConverter.ConvertToColor(_appConfiguration.WhiteLabelTextColor));
             }

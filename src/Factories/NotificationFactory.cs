@@ -7,7 +7,6 @@ using Android.Widget;
 using Android.Support.V4.App;
 using Android.Graphics;
 
-using LanteLor.Shared.Entities;
 using LanteLor.Shared.Managers;
 using LanteLor.Shared.Utilities;
 
