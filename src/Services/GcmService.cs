@@ -28,7 +28,7 @@ namespace LanteLor.Droid.Services
 		protected override void OnMessage (Context context, Intent intent)
 		{
 			ISettingsManager settingsManager = new SettingsManager ();
-			if (!settingsManager.GetCurrentSettings ().PushNotificationEnabled || intent.Extras == null)
+			if (!settingsManager.GetCurrentSettings ().PushNotificationEnabled)
 			{
 				return;
 			}

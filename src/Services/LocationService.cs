@@ -49,15 +49,6 @@ namespace LanteLor.Droid.Services
 			return null;
 		}
 
-		public override void OnDestroy ()
-		{
-			if (this._locationManager != null)
-			{
-				this._locationManager.RemoveUpdates (this);
-			}
-			base.OnDestroy ();
-		}
-
 		/// <summary>
 		/// The nearest store within the check-in range is notified, only the first time.
 		/// </summary>

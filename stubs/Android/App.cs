@@ -93,7 +93,6 @@ namespace Android.App
 	{
 		public virtual void OnCreate() { }
 		public virtual StartCommandResult OnStartCommand(Intent intent, StartCommandFlags flags, int startId) { return StartCommandResult.Sticky; }
-		public virtual void OnDestroy() { }
 		public abstract IBinder OnBind(Intent intent);
 	}
 

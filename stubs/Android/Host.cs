@@ -100,16 +100,20 @@ namespace AndroidHost
 
 		public static bool OnUiThread { get { return Thread.CurrentThread == _uiThread; } }
 
+		/// <summary>Queues work for the UI thread; dropped once the phone is stopped.</summary>
 		public static void Post(Action action)
 		{
+			var queue = _queue;
+			if (queue == null || queue.IsAddingCompleted)
+				return;
 			Interlocked.Increment(ref _pending);
-			_queue.Add(action);
+			queue.Add(action);
 		}
 
-		/// <summary>Runs the action on the UI thread, then waits until the phone is idle.</summary>
+		/// <summary>Runs the action on the UI thread (at once when the phone is off), then waits until the phone is idle.</summary>
 		public static void Run(Action action)
 		{
-			if (OnUiThread) { action(); return; }
+			if (OnUiThread || _queue == null) { action(); return; }
 			Post(action);
 			WaitIdle();
 		}
