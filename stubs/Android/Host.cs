@@ -150,7 +150,12 @@ namespace AndroidHost
 			{
 				WaitIdle();
 				if (condition())
-					return true;
+				{
+					// Work posted meanwhile (a screen still being built) is let finish first.
+					WaitIdle();
+					if (condition())
+						return true;
+				}
 				Thread.Sleep(50);
 			}
 			return false;

@@ -87,8 +87,7 @@ namespace LanteLor.Tests
 			Assert.Equal(RossiCard, Text("loginCardcode"));
 		}
 
-		[Fact]
-		public void RegisterAddsAMemberWithATemporaryCard()
+		void OpenRegisterWithName()
 		{
 			StartApp();
 			WaitFor<LoginActivity>();
@@ -96,6 +95,12 @@ namespace LanteLor.Tests
 			WaitFor<RegisterActivity>();
 			Type("RegisterFirstName", "Anna");
 			Type("RegisterLastName", "Neri");
+		}
+
+		[Fact]
+		public void RegisterAddsAMemberWithATemporaryCard()
+		{
+			OpenRegisterWithName();
 			Type("RegisterEmail", "anna.neri@mail.example");
 			Tap("RegisterButton");
 			Assert.Equal(new[] { "TOAST: " + Config.RegisterSuccessMessage }, Events("TOAST"));
@@ -109,12 +114,7 @@ namespace LanteLor.Tests
 		[Fact]
 		public void RegisterRefusesAnEmptyFieldOrAKnownEmail_BackAndFooterWork()
 		{
-			StartApp();
-			WaitFor<LoginActivity>();
-			Tap("registerButton");
-			WaitFor<RegisterActivity>();
-			Type("RegisterFirstName", "Anna");
-			Type("RegisterLastName", "Neri");
+			OpenRegisterWithName();
 			Tap("RegisterButton");
 			Type("RegisterEmail", "MARIO.ROSSI@mail.example");
 			Tap("RegisterButton");
