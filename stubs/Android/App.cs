@@ -166,7 +166,6 @@ namespace Android.App
 		{
 			var dialog = new ProgressDialog { Title = title, Message = message };
 			dialog.Show();
-			Phone.Progress = dialog;
 			return dialog;
 		}
 	}

@@ -33,7 +33,6 @@ namespace AndroidHost
 		public static List<string> Events { get; } = new List<string>();
 		public static SortedDictionary<int, Notification> StatusBar { get; } = new SortedDictionary<int, Notification>();
 		public static AlertDialog Dialog { get; internal set; }
-		public static ProgressDialog Progress { get; internal set; }
 
 		public static bool GpsEnabled { get; set; } = true;
 		public static bool NetworkEnabled { get; set; } = true;
@@ -73,7 +72,7 @@ namespace AndroidHost
 			lock (Activities) Activities.Clear();
 			lock (Events) Events.Clear();
 			StatusBar.Clear(); _services.Clear(); _receivers.Clear(); LocationListeners.Clear();
-			Dialog = null; Progress = null; Fix = null; GpsEnabled = true; NetworkEnabled = true; GcmRegistered = false;
+			Dialog = null; Fix = null; GpsEnabled = true; NetworkEnabled = true; GcmRegistered = false;
 			Schemes.Clear(); Schemes.UnionWith(new[] { "http", "https", "tel" });
 			CameraFormat = null; CameraText = null; Rotation = Android.Views.SurfaceOrientation.Rotation0;
 		}
