@@ -160,11 +160,11 @@ namespace LanteLor.Droid {
                 var llMenuFragmentLogoutContainer = View.FindViewById<LinearLayout>(Resource.Id.llMenuFragmentLogoutContainer);
                 llMenuFragmentLogoutContainer.Click += (object sender, EventArgs e) =>
                 {
-                    // Logout clears the stored profile first, then opens the login screen, then
-                    // unregisters from push, so no later push is tied to the logged-out profile.
-                    // The current activity is not finished here.
+                    // Logout clears the stored profile first, then opens the login screen in place
+                    // of every open screen, then unregisters from push, so no later push is tied
+                    // to the logged-out profile.
                     _profileManager.LogOutCurrentProfile();
-                    StartActivity(new Intent(Activity, typeof(LoginActivity)));
+                    StartActivity(new Intent(Activity, typeof(LoginActivity)).AddFlags(ActivityFlags.ClearTask | ActivityFlags.NewTask));
                     PushNotificationRegister.UnregisterOnGcm(Activity);
                 };
             }

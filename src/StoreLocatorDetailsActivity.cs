@@ -242,7 +242,7 @@ namespace LanteLor.Droid
 
         /// <summary>
         /// async void because it is a click handler; exceptions cannot reach the caller, so the
-        /// outer try/catch logs every failure after the location checks.
+        /// outer try/catch logs every failure after the location checks and shows the fail toast.
         /// </summary>
         private async void CheckInOnStore()
         {
@@ -366,6 +366,7 @@ namespace LanteLor.Droid
             catch (Exception ex)
             {
                 Log.Debug(this.LocalClassName, "Check in Operation Failed with: " + ex);
+                Toast.MakeText(this, string.Format(this.AppConfigurations.StoreLocatorApiCheckInFailMessage, this._store.Name), ToastLength.Short).Show();
             }
         }
 

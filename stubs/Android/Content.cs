@@ -41,6 +41,9 @@ namespace Android.Content
 		public void UnregisterReceiver(BroadcastReceiver receiver) { Phone.Unregister(receiver); }
 	}
 
+	[Flags]
+	public enum ActivityFlags { ClearTask = 0x8000, NewTask = 0x10000000 }
+
 	public class Intent
 	{
 		public const string ActionView = "android.intent.action.VIEW";
@@ -55,9 +58,11 @@ namespace Android.Content
 		public Net.Uri Data { get; private set; }
 		public Type Component { get; private set; }
 		public OS.Bundle Extras { get; private set; }
+		public ActivityFlags Flags { get; private set; }
 
 		public Intent SetData(Net.Uri uri) { Data = uri; return this; }
 		public Intent SetAction(string action) { Action = action; return this; }
+		public Intent AddFlags(ActivityFlags flags) { Flags |= flags; return this; }
 		public Intent PutExtra(string name, int value) { Extras.Put(name, value); return this; }
 		public Intent PutExtra(string name, double value) { Extras.Put(name, value); return this; }
 		public Intent PutExtra(string name, string value) { Extras.Put(name, value); return this; }

@@ -208,6 +208,9 @@ namespace AndroidHost
 				Record(string.Format("OPEN: {0} {1}", intent.Action, intent.Data));
 				return;
 			}
+			if ((intent.Flags & ActivityFlags.ClearTask) != 0)
+				foreach (Activity activity in Activities.ToArray())
+					activity.Finish();
 			Post(() => Launch(intent.Component, intent, Activities.Count));
 		}
 

@@ -44,6 +44,9 @@ namespace LanteLor.Tests
 			WaitFor<LoginActivity>();
 			Assert.False(new ProfileManager().GetCurrentLoggedProfile().IsLoggedIn);
 			Assert.False(Phone.GcmRegistered);
+			Phone.Back();
+			Phone.WaitIdle();
+			Assert.Null(Phone.Top);
 		}
 
 		[Fact]
