@@ -45,7 +45,7 @@ namespace LanteLor.Droid
 			backgroundLayout.SetBackgroundColor(ColorEncConverter.ConvertToColor(AppConfigurations.StandardViewBackgroundColor));
 
 			ImageView loadingLogo = base.FindViewById<ImageView>(Resource.Id.loading_logo);		
-			loadingLogo.SetImageResource((int)ResourceLoader.GetResourceIdByName(AppConfigurations.LoadingLogo));
+			loadingLogo.SetImageResource(ResourceLoader.GetResourceIdByName(AppConfigurations.LoadingLogo));
 
 			// After 3000 ms t_Elapsed runs once; it stops the timer first so a slow check cannot
 			// be re-entered by a second tick.

@@ -52,8 +52,6 @@ namespace LanteLor.Droid
 
 			notificationsListView.ScrollStateChanged += (object sender, AbsListView.ScrollStateChangedEventArgs e) => {
 
-				var adapter = (NotificationsAdapter) notificationsListView.Adapter;
-
 				// When scrolling stops within 5 rows of the end, the next page is fetched using
 				// the current row count as the skip; for example with 20 rows shown and the last
 				// visible row at 15, the next call skips 20.

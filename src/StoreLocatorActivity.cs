@@ -91,8 +91,6 @@ namespace LanteLor.Droid
             _countriesSpinner.ItemSelected += SelectedCountryFilter;
             storeLocatorListView.ScrollStateChanged += (sender, e) =>
             {
-                var adapter = (StoreLocatorAdapter)storeLocatorListView.Adapter;
-
                 // Paging trigger: once scrolling stops with the last visible row within 5 of the
                 // end, the next page is fetched using the current row count as the skip. With 20
                 // rows loaded, a stop that shows row 15 or later loads the page starting at 20.
