@@ -75,9 +75,9 @@ namespace LanteLor.Droid
 			profileEmailDetail.Text = profile.Email;
 			profileEmailDetail.SetTextColor (ColorEncConverter.ConvertToColor (AppConfigurations.AlternativeLabelTextColor));			
 
-			var profileEmailCardCode = base.FindViewById<TextView>(Resource.Id.profile_cardcode_detail_label);
-			profileEmailCardCode.Text = AppConfigurations.ProfileCardDetailCodeLabel;
-			profileEmailCardCode.SetTextColor (ColorEncConverter.ConvertToColor (AppConfigurations.StandardLabelTextColor));			
+			var profileCardCodeDetailLabel = base.FindViewById<TextView>(Resource.Id.profile_cardcode_detail_label);
+			profileCardCodeDetailLabel.Text = AppConfigurations.ProfileCardDetailCodeLabel;
+			profileCardCodeDetailLabel.SetTextColor (ColorEncConverter.ConvertToColor (AppConfigurations.StandardLabelTextColor));			
 
 			var profileCardCodeDetailData = base.FindViewById<TextView>(Resource.Id.profile_cardcode_detail);
 			profileCardCodeDetailData.Text = profile.CardCode;

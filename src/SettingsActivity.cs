@@ -79,12 +79,12 @@ namespace LanteLor.Droid
 		/// </summary>
 		void PushNotificationGetPushNotificationCheckBoxClicked (object sender, EventArgs e)
 		{		
-			var accessability = (CheckBox)sender;
+			var checkBox = (CheckBox)sender;
 
-			if (accessability != null)
+			if (checkBox != null)
 			{
 				var settings = this._settingsManager.GetCurrentSettings();
-				settings.PushNotificationEnabled = accessability.Checked;
+				settings.PushNotificationEnabled = checkBox.Checked;
 				this._settingsManager.UpdateSettings(settings);
 			}
 		}
@@ -94,12 +94,12 @@ namespace LanteLor.Droid
 		/// </summary>
 		void LocationNotificationCheckBoxClicked (object sender, EventArgs e)
 		{		
-			var accessability = (CheckBox)sender;
+			var checkBox = (CheckBox)sender;
 
-			if (accessability != null)
+			if (checkBox != null)
 			{
 				var settings = this._settingsManager.GetCurrentSettings();
-				settings.LocationNotificationEnabled = accessability.Checked;
+				settings.LocationNotificationEnabled = checkBox.Checked;
 				this._settingsManager.UpdateSettings(settings);
 			}
 		}

@@ -389,14 +389,14 @@ namespace LanteLor.Droid
 
         private void HandleAlertNegativeClick(object sender, DialogClickEventArgs e)
         {
-            var _alertDialog = (AlertDialog)sender;
-            _alertDialog.Dismiss();
+            var alertDialog = (AlertDialog)sender;
+            alertDialog.Dismiss();
         }
 
         private void HandleAlertPositiveClick(object sender, DialogClickEventArgs e)
         {
-            var _alertDialog = (AlertDialog)sender;
-            _alertDialog.Dismiss();
+            var alertDialog = (AlertDialog)sender;
+            alertDialog.Dismiss();
             // Yes opens the system location settings. The list is not reloaded when the user
             // returns.
             Intent intent = new Intent(Android.Provider.Settings.ActionLocationSourceSettings);
