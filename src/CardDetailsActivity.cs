@@ -98,7 +98,7 @@ namespace LanteLor.Droid
             // contain both ids together.
             if (rulesBox != null)
             {
-                cardPrizesLabel.Text = ("Consulta il regolamento");
+                cardPrizesLabel.Text = "Consulta il regolamento";
                 cardPrizesLabel.SetTextColor(ColorEncConverter.ConvertToColor(AppConfigurations.StandardButtonTextColor));
                 rulesBox.Click += delegate
                 {

@@ -95,9 +95,7 @@ namespace LanteLor.Droid
             string fbId = "100000000000001";
 
             string facebookUrl = "fb://page/" + fbId;
-            var intent = new
-
-            Intent(Intent.ActionView);
+            var intent = new Intent(Intent.ActionView);
             intent.SetData(Android.Net.Uri.Parse(facebookUrl));
             // MatchDefaultOnly counts only activities that accept the default category, the same
             // ones StartActivity can pick, so a zero count means launching would fail with

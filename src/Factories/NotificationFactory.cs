@@ -47,7 +47,7 @@ namespace LanteLor.Droid.Factories
                                                 .SetAutoCancel (true) // Automatically remove the notification when it is selected
                                                 .SetContentIntent (resultPendingIntent)
                                                 .SetContentTitle (title)
-                                                .SetDefaults (1)
+                                                .SetDefaults ((int)NotificationDefaults.Sound)
                                                 .SetPriority (128)
                                                 .SetSmallIcon (Resource.Drawable.icon)
                                                 .SetTicker (Configurations.Instance.NotificationTicker)
@@ -91,7 +91,7 @@ namespace LanteLor.Droid.Factories
                                                 .SetAutoCancel (true) // Automatically remove the notification when it is selected
                                                 .SetContentIntent (resultPendingIntent)
                                                 .SetContentTitle (title)
-                                                .SetDefaults (1)
+                                                .SetDefaults ((int)NotificationDefaults.Sound)
                                                 .SetPriority (128)
                                                 .SetSmallIcon (Resource.Drawable.ic_launcher)
                                                 .SetTicker (Configurations.Instance.NotificationTicker)

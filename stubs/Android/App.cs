@@ -188,6 +188,8 @@ namespace Android.App
 		}
 	}
 
+	public enum NotificationDefaults { Sound = 1 }
+
 	[Flags]
 	public enum PendingIntentFlags { OneShot = 0x40000000, UpdateCurrent = 0x08000000 }
 
